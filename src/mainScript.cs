@@ -1,0 +1,9 @@
+/*
+ * Declares a component with no members, so attaching it adds no behaviour.
+ */
+using UnityEngine;
+
+public class mainScript : MonoBehaviour {
+
+	
+}
