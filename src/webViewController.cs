@@ -19,6 +19,7 @@ public class webViewController : MonoBehaviour {
 	public string URL;
 	private bool isShown = false;
 	public void changeURL(string url) {
+		URL = url;
 		this.gameObject.GetComponent<WebViewObject>().LoadURL(url);
 	}
 	
