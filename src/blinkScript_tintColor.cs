@@ -19,6 +19,16 @@ public class blinkScript_tintColor : MonoBehaviour
 	// Update is called once per frame
 	void Update()
 	{
-
+		//pausing
+		if(_manager.isPausing()){
+			return;
+		}
+		currentA=currentA*0.9f+tgtA*0.1f;
+		thisColor=renderer.material.GetColor("_TintColor");
+		thisColor.a=currentA;
+		renderer.material.SetColor("_TintColor",thisColor);
+		if(Random.Range (0,2)==0){
+			tgtA=Random.Range (minA,maxA);
+		}
 	}
 }

@@ -1,7 +1,7 @@
 /*
  * Grows the object's uniform scale back to full size after hideAndShow shrinks it to zero, adding
  * 0.025 per frame, so a full regrow takes 40 frames; wink attaches a wink effect to the right
- * hand.
+ * hand, and setTwinkle keeps one twinkle effect on either hand.
  */
 using UnityEngine;
 
@@ -48,7 +48,20 @@ public class mikuScript : MonoBehaviour {
 
 	public void setTwinkle(bool val, bool isLeft) {
 
+		// One twinkle a hand: a new one replaces that hand's last, and false removes it.
+		Destroy(isLeft ? TwinkleInstance_L : TwinkleInstance_R);
+		if (!val) {
+			return;
+		}
 
+		GameObject newObj = Instantiate(fx_twinkle) as GameObject;
+		newObj.transform.parent = isLeft ? leftHand : rightHand;
+		newObj.transform.localPosition = Vector3.zero;
+		if (isLeft) {
+			TwinkleInstance_L = newObj;
+		} else {
+			TwinkleInstance_R = newObj;
+		}
 	}
 
 	public void wink() {

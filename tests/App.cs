@@ -21,6 +21,7 @@ public sealed class App : IDisposable
 	{
 		Host.Reset();
 		Host.Out = TextWriter.Null;
+		smartar.CameraDevice.SeeMarker(false, default(smartar.Vector3), default(smartar.Quaternion));
 		Host.SetDataPath(dataPath);
 		string data = null;
 		if (updateDat != null) File.WriteAllText(data = Path.Combine(dataPath, "update.dat"), "\uFEFF" + updateDat);
