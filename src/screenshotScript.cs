@@ -3,7 +3,8 @@
  * TakeScreenShot names the file from the current time to the second, then starts coroutines. One
  * captures at the end of the frame, one registers the image with the Android gallery once the file
  * exists, and one loads the saved file back as a preview object's main texture. The written path
- * is kept in latestScreenshotPath, which getLatestDataPath returns as a file URL.
+ * is kept in latestScreenshotPath, which getLatestDataPath returns as a file URL, until
+ * deleteTmpScreenshot removes the file.
  */
 using UnityEngine;
 using System.Collections;
@@ -123,5 +124,10 @@ public class screenshotScript : MonoBehaviour
 	}
 public void deleteTmpScreenshot() {
 
+	// Removes the temporary capture; the copy registered in the gallery stays.
+	if (latestScreenshotPath != string.Empty && File.Exists(latestScreenshotPath)) {
+		File.Delete(latestScreenshotPath);
+	}
+	latestScreenshotPath = string.Empty;
 }
 }

@@ -17,6 +17,7 @@ public class LiveTests
 			app.Do("marker in", "wait 0.5");
 			Assert.True(GameObject.Find("trigger").GetComponent<Renderer>().enabled);
 			Assert.True(app.Shows("titleLogo"));
+			Assert.Contains("text: FPS: 60.00", app.Screen);
 			Assert.True(app.Logged("[sound] play title jingle"));
 			Assert.NotNull(GameObject.Find("miku(Clone)"));
 			app.Do("wait 7");

@@ -314,7 +314,7 @@ namespace UnityEngine
     {
         public static RuntimePlatform platform { get; internal set; } = RuntimePlatform.Android;
         public static NetworkReachability internetReachability { get; internal set; } = NetworkReachability.ReachableViaLocalAreaNetwork;
-        public static string persistentDataPath { get; internal set; } = Path.Combine(Path.GetTempPath(), "player-data");
+        public static string persistentDataPath { get; internal set; } = Directory.CreateDirectory(Path.Combine(Path.GetTempPath(), "player-data")).FullName;
         public static int targetFrameRate;
 
         public static void LoadLevel(string name)
