@@ -14,7 +14,7 @@ public static class Scenes
 
 	public static void Register()
 	{
-		Host.RegisterScene("entry", () => Main(sceneManager.enumScene.entry));
+		Host.RegisterScene("entry", () => MainObject(sceneManager.enumScene.entry));
 		Host.RegisterScene("live", Live);
 	}
 
@@ -39,10 +39,10 @@ public static class Scenes
 			new AudioClip("title jingle", 3f), new AudioClip("song", 82f), new AudioClip("shutter", 0.5f) };
 	}
 
-	static GameObject Main(sceneManager.enumScene scene)
+	static GameObject MainObject(sceneManager.enumScene scene)
 	{
 		GameObject text = Host.Asset(() => Make("text", "text", null, typeof(TextMesh)));
-		GameObject main = Make("main", "main", null, typeof(UIManager), typeof(UIManager_method), typeof(SpriteScript), typeof(soundScript),
+		GameObject main = Make("main", "main", null, typeof(mainScript), typeof(UIManager), typeof(UIManager_method), typeof(SpriteScript), typeof(soundScript),
 			typeof(screenshotScript), typeof(countdownScript), typeof(attentionScript), typeof(sceneManager));
 		SpriteScript spr = main.GetComponent<SpriteScript>();
 		spr.atlas = new Material();
@@ -107,7 +107,7 @@ public static class Scenes
 
 	static void Live()
 	{
-		GameObject main = Main(sceneManager.enumScene.live);
+		GameObject main = MainObject(sceneManager.enumScene.live);
 		main.AddComponent<FPSscript>().text = main.GetComponent<SpriteScript>().text;
 
 		GameObject camera = Make("SmartAR Camera", "MainCamera", null, typeof(Camera), typeof(SmartARController));

@@ -13,7 +13,6 @@ namespace UnityEngine
     {
         public string name;
         internal bool destroyed;
-        internal bool destroying;
 
         public static bool operator ==(Object a, Object b)
         {
@@ -324,7 +323,7 @@ namespace UnityEngine
             bool engine = src.GetType().Assembly == typeof(Object).Assembly;
             for (Type t = src.GetType(); t != typeof(Component) && t != null; t = t.BaseType)
                 foreach (FieldInfo f in t.GetFields(BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.DeclaredOnly))
-                    if (!f.IsNotSerialized && (engine || f.IsPublic || f.IsDefined(typeof(SerializeField), false)))
+                    if (!f.IsDefined(typeof(NonSerializedAttribute), false) && (engine || f.IsPublic || f.IsDefined(typeof(SerializeField), false)))
                         f.SetValue(dst, Remap(f.GetValue(src), map));
         }
 
