@@ -12,7 +12,7 @@ using Xunit;
 public sealed class App : IDisposable
 {
 	public readonly CampaignServer Server;
-	readonly string dataPath = Path.Combine(Path.GetTempPath(), "app-test-" + Guid.NewGuid().ToString("N"));
+	public readonly string DataPath = Path.Combine(Path.GetTempPath(), "app-test-" + Guid.NewGuid().ToString("N"));
 
 	/// <param name="clock">The server's clock in Japan; null: now.</param>
 	/// <param name="updateDat">The text of update.dat; null: the server's own file.</param>
@@ -22,17 +22,15 @@ public sealed class App : IDisposable
 		Host.Reset();
 		Host.Out = TextWriter.Null;
 		smartar.CameraDevice.SeeMarker(false, default(smartar.Vector3), default(smartar.Quaternion));
-		Host.SetDataPath(dataPath);
+		Host.SetDataPath(DataPath);
 		string data = null;
-		if (updateDat != null) File.WriteAllText(data = Path.Combine(dataPath, "update.dat"), "\uFEFF" + updateDat);
+		if (updateDat != null) File.WriteAllText(data = Path.Combine(DataPath, "update.dat"), "\uFEFF" + updateDat);
 		int port;
 		if (server) port = (Server = new CampaignServer(0, clock, data)).Port;
 		else { TcpListener closed = new TcpListener(IPAddress.Loopback, 0); closed.Start(); port = ((IPEndPoint)closed.LocalEndpoint).Port; closed.Stop(); }
 		Environment.SetEnvironmentVariable("http_proxy", "http://127.0.0.1:" + port);
 		Program.Start();
 	}
-
-	public string DataPath { get { return dataPath; } }
 
 	public App Do(params string[] commands)
 	{
@@ -60,6 +58,6 @@ public sealed class App : IDisposable
 	{
 		Host.Quit();
 		if (Server != null) Server.Dispose();
-		Directory.Delete(dataPath, true);
+		Directory.Delete(DataPath, true);
 	}
 }

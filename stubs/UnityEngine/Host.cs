@@ -60,7 +60,7 @@ namespace UnityEngine
 
         public static IEnumerable<GameObject> SceneObjects()
         {
-            return objects.Where(g => !g.isAsset && !g.destroyed).ToList();
+            return objects.Where(g => !g.isAsset && !g.destroyed);
         }
 
         public static void LoadScene(string name)
@@ -72,7 +72,7 @@ namespace UnityEngine
             Say("scene", "loaded " + name);
             loading = true;
             try { scenes[name](); } finally { loading = false; }
-            foreach (GameObject go in SceneObjects()) if (go.activeInHierarchy) foreach (Component c in go.components.ToList()) Wake(c);
+            foreach (GameObject go in SceneObjects().ToList()) Wake(go);
         }
 
         public static void Run(float seconds)
