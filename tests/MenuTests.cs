@@ -75,12 +75,14 @@ public class MenuTests
 	[Fact]
 	public void WhenTheCountdownEndsTheLiveMenuChecksTheTimeAgain()
 	{
-		using (App app = new App(new DateTime(2014, 8, 3, 19, 59, 57)))
+		using (App app = new App(new DateTime(2014, 8, 3, 19, 59, 58)))
 		{
 			app.Do("tap 360 640", "wait 0.5", "tap 540 1184", "wait 0.5");
-			app.ClearLog();
-			app.Do("wait 3");
-			Assert.True(app.Logged("JST"));
+			Assert.True(app.Shows("txtClosed"));
+			Host.Paced = true;
+			try { app.Do("wait 3"); } finally { Host.Paced = false; }
+			Assert.True(app.Shows("btnEnter"));
+			Assert.False(app.Shows("txtClosed"));
 		}
 	}
 

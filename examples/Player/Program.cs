@@ -2,7 +2,7 @@
  * The host's part: starts the app on its entry scene, runs the player loop and reads commands on
  * standard input, one a line, until "quit" or the end of input:
  *   tap X Y      a one-frame touch at X, Y in 720 x 1280 reference pixels (origin top left)
- *   wait S       run S seconds of frames
+ *   wait S       run S seconds of frames, 60 a second of real time
  *   marker in    the stand-in camera starts seeing the AR marker; "marker out" stops it
  *   screen       print what is on screen
  */
@@ -18,6 +18,7 @@ public static class Program
 {
 	public static int Main(string[] args)
 	{
+		Host.Paced = true;
 		Start();
 		string line;
 		while ((line = Console.ReadLine()) != null && Execute(line)) { }

@@ -75,10 +75,19 @@ namespace UnityEngine
             foreach (GameObject go in SceneObjects().ToList()) Wake(go);
         }
 
+        /// <summary>When set, Run keeps to the wall clock, as a phone does: each frame takes deltaTime.</summary>
+        public static bool Paced;
+
         public static void Run(float seconds)
         {
             int frames = (int)Math.Round(seconds / Time.deltaTime);
-            for (int i = 0; i < frames; i++) Frame();
+            System.Diagnostics.Stopwatch clock = System.Diagnostics.Stopwatch.StartNew();
+            for (int i = 0; i < frames; i++)
+            {
+                Frame();
+                int wait = (int)((i + 1) * Time.deltaTime * 1000 - clock.ElapsedMilliseconds);
+                if (Paced && wait > 0) System.Threading.Thread.Sleep(wait);
+            }
         }
 
         public static void Frame()
