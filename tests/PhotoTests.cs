@@ -26,6 +26,16 @@ public class PhotoTests
 	}
 
 	[Fact]
+	public void PhotoModeOpensWhenTheMarkerIsInViewAsTheLiveLoads()
+	{
+		using (App app = new App())
+		{
+			app.Do("tap 360 640", "wait 0.5", "tap 540 1184", "wait 0.5", "marker in", "tap 360 900", "wait 6", "tap 600 96");
+			Assert.Equal(1, app.SceneID);
+		}
+	}
+
+	[Fact]
 	public void ColourAndLyricsSettingsChangeTheShowAndBackResumesIt()
 	{
 		using (App app = InPhotoMode(new App()))

@@ -2,7 +2,7 @@
  * Stand-in for the SmartAR SDK's native library (not the SDK): the 15 entry points that
  * SmartARController imports, built into libsmartar by the project's build. There is no camera or
  * recogniser: the host says when the camera sees the marker and at which pose
- * (smartar_standin_seeMarker), and getResult reports it for the empty id and for the targets that
+ * (smartar_standin_seeMarker), and getResult reports it, once the camera has delivered a frame, for the empty id and for the targets that
  * the recognizer holds. Structs are laid out as the C# side marshals them (its bool is 4 bytes).
  */
 #include <stdint.h>
@@ -101,7 +101,7 @@ static int isKnownTarget(Controller *self, void *target) {
 
 int smartar_SmartARController_getResult(Controller *self, void *target, RecognitionResult *result) {
     int known = isKnownTarget(self, target);
-    int seen = known && self->enabled && __atomic_load_n(&markerInView, __ATOMIC_SEQ_CST);
+    int seen = known && self->enabled && __atomic_load_n(&self->frameCount, __ATOMIC_SEQ_CST) > 0 && __atomic_load_n(&markerInView, __ATOMIC_SEQ_CST);
     result->target = target;
     result->isRecognized = seen;
     result->timestamp = self->frameCount;
