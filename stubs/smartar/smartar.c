@@ -2,8 +2,9 @@
  * Stand-in for the SmartAR SDK's native library (not the SDK): the 15 entry points that
  * SmartARController imports, built into libsmartar by the project's build. There is no camera or
  * recogniser: the host says when the camera sees the marker and at which pose
- * (smartar_standin_seeMarker), and getResult reports it, once the camera has delivered a frame, for the empty id and for the targets that
- * the recognizer holds. Structs are laid out as the C# side marshals them (its bool is 4 bytes).
+ * (smartar_standin_seeMarker), and getResult reports it, once the camera has delivered a frame,
+ * for the empty id and for the targets that the recognizer holds. Structs are laid out as the C#
+ * side marshals them (its bool is 4 bytes).
  */
 #include <stdint.h>
 #include <stdlib.h>
