@@ -78,13 +78,9 @@ public class MenuTests
 		using (App app = new App(new DateTime(2014, 8, 3, 19, 59, 58)))
 		{
 			Host.Paced = true;
-			try
-			{
-				app.Do("tap 360 640", "wait 0.5", "tap 540 1184", "wait 0.5");
-				Assert.True(app.Shows("txtClosed"));
-				app.Do("wait 3");
-			}
-			finally { Host.Paced = false; }
+			app.Do("tap 360 640", "wait 0.5", "tap 540 1184", "wait 0.5");
+			Assert.True(app.Shows("txtClosed"));
+			app.Do("wait 3");
 			Assert.True(app.Shows("btnEnter"));
 			Assert.False(app.Shows("txtClosed"));
 		}

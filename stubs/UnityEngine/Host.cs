@@ -138,7 +138,7 @@ namespace UnityEngine
             LoadedScene = null;
         }
 
-        /// <summary>Quits and forgets everything that a process would: PlayerPrefs, time, log.</summary>
+        /// <summary>Quits and forgets everything that a process would: PlayerPrefs, time, pacing, log.</summary>
         public static void Reset()
         {
             Quit();
@@ -147,6 +147,7 @@ namespace UnityEngine
             Time.time = 0;
             Time.frameCount = 0;
             Time.deltaTime = 1f / 60f;
+            Paced = false;
             Input.touches = new Touch[0];
         }
 
