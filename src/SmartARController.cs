@@ -23,6 +23,12 @@ public class SmartARController: MonoBehaviour {
         public TargetEntry[] targets;
         public int maxTriangulateMasks;
         public DenseMapMode denseMapMode;
+
+        public RecognizerSettings Clone () {
+            RecognizerSettings settings = (RecognizerSettings)MemberwiseClone ();
+            settings.targets = (TargetEntry[])targets.Clone ();
+            return settings;
+        }
     }
 
     [Serializable]
@@ -30,6 +36,10 @@ public class SmartARController: MonoBehaviour {
         public int cameraId;
         public UnityEngine.Vector2 videoImageSize = new UnityEngine.Vector2(0, 0);
         public FocusMode focusMode = FocusMode.FOCUS_MODE_CONTINUOUS_AUTO_VIDEO;
+
+        public CameraDeviceSettings Clone () {
+            return (CameraDeviceSettings)MemberwiseClone ();
+        }
     }
 
     [Serializable]
@@ -99,7 +109,7 @@ public class SmartARController: MonoBehaviour {
 
     public RecognizerSettings recognizerSettings_ {
         get {
-            return recognizerSettings;
+            return recognizerSettings.Clone ();
         }
         set {
             ConfigRecognizer(value, false);
@@ -108,7 +118,7 @@ public class SmartARController: MonoBehaviour {
 
     public CameraDeviceSettings cameraDeviceSettings_ {
         get {
-            return cameraDeviceSettings;
+            return cameraDeviceSettings.Clone ();
         }
         set {
             ConfigCameraDevice(value, false);
@@ -254,10 +264,10 @@ public class SmartARController: MonoBehaviour {
         }
 
         if (creating
-            || newSettings.focusMode != cameraDeviceSettings.focusMode) {
+            || (enabled_ && newSettings.focusMode != cameraDeviceSettings.focusMode)) {
             FocusMode[] supportedModes = new FocusMode[32];
             int numSupportedModes = cameraDevice_.GetSupportedFocusMode (supportedModes);
-            supportedModes = new ArraySegment<FocusMode> (supportedModes, 0, numSupportedModes).Array;
+            supportedModes = new ArraySegment<FocusMode> (supportedModes, 0, numSupportedModes).ToArray ();
             if (supportedModes.Contains (newSettings.focusMode)) {
                 cameraDevice_.SetFocusMode (newSettings.focusMode);
             }

@@ -168,7 +168,14 @@ public class SmartAREffector : MonoBehaviour {
                     Landmark landmark = (Landmark)Marshal.PtrToStructure (ptr, typeof(Landmark));
 
                     if (i < result_.numLandmarks_) {
-                        setPose (landmarkObjects_ [i].transform, result_);
+                        // A landmark lies in the target's frame: turn and move it by the target's pose.
+                        RecognitionResult landmarkResult = result_;
+                        Vector3 offset = new Quaternion (result_.rotation_.x_, result_.rotation_.y_, result_.rotation_.z_, result_.rotation_.w_)
+                            * new Vector3 (landmark.position_.x_, landmark.position_.y_, landmark.position_.z_);
+                        landmarkResult.position_.x_ += offset.x;
+                        landmarkResult.position_.y_ += offset.y;
+                        landmarkResult.position_.z_ += offset.z;
+                        setPose (landmarkObjects_ [i].transform, landmarkResult);
 
                         Color newColor;
 

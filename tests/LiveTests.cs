@@ -138,4 +138,24 @@ public class RecognitionTests
 			Assert.False(result.isRecognized_);
 		}
 	}
+
+	[Fact]
+	public void SettingsChangedThroughTheirPropertiesReachTheRecognizerAndTheCamera()
+	{
+		using (App app = new App())
+		{
+			app.Do("tap 360 640", "wait 0.5", "tap 540 1184", "wait 0.5", "tap 360 900");
+			while (Host.LoadedScene != "live") Host.Frame();
+			SmartARController controller = GameObject.Find("SmartAR Camera").GetComponent<SmartARController>();
+			SmartARController.CameraDeviceSettings camera = controller.cameraDeviceSettings_;
+			camera.focusMode = smartar.FocusMode.FOCUS_MODE_FIXED;
+			controller.cameraDeviceSettings_ = camera;
+			SmartARController.RecognizerSettings settings = controller.recognizerSettings_;
+			settings.maxTargetsPerFrame = 3;
+			controller.recognizerSettings_ = settings;
+			Assert.Equal(3, controller.recognizer_.maxTargetsPerFrame_);
+			app.Do("wait 0.1");
+			Assert.Equal(smartar.FocusMode.FOCUS_MODE_FIXED, controller.cameraDevice_.focusMode_);
+		}
+	}
 }

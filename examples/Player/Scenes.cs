@@ -6,6 +6,7 @@
 using System;
 using System.IO;
 using System.Linq;
+using System.Reflection;
 using UnityEngine;
 
 public static class Scenes
@@ -111,7 +112,9 @@ public static class Scenes
 		main.AddComponent<FPSscript>().text = main.GetComponent<SpriteScript>().text;
 
 		GameObject camera = Make("SmartAR Camera", "MainCamera", null, typeof(Camera), typeof(SmartARController));
-		camera.GetComponent<SmartARController>().recognizerSettings_.targets = new[] {
+		// The inspector's value of the serialized field, as Unity sets it before Awake.
+		((SmartARController.RecognizerSettings)typeof(SmartARController).GetField("recognizerSettings", BindingFlags.NonPublic | BindingFlags.Instance)
+			.GetValue(camera.GetComponent<SmartARController>())).targets = new[] {
 			new SmartARController.TargetEntry { id = MarkerId, fileName = Path.Combine(AppContext.BaseDirectory, "StreamingAssets", "marker.dic") } };
 
 		GameObject target = Make("SmartAR Target", null, null, typeof(SmartAREffector), typeof(TargetEffector));
