@@ -17,8 +17,8 @@ float baseWidth = 720;
 float widthUnit = 6.4f;
 float heightUnit = 1;
 
-float sw = Screen.width;
-float sh = Screen.height;
+float sw;
+float sh;
 
 int buttonID = -1; //0 - up; 1 - down
 
@@ -29,7 +29,9 @@ int buttonID = -1; //0 - up; 1 - down
 	
 	void Update ()
 	{
-		if(Application.platform != RuntimePlatform.WindowsPlayer)
+		sw = Screen.width;
+		sh = Screen.height;
+		if(Application.platform != RuntimePlatform.WindowsPlayer || !enabled)
 		{
 			if(Input.touchCount==0 || !enabled)
 				{	ui.GetComponent<UIManager_method> ().upSceneUI ();	        	return;}

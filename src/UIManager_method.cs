@@ -181,7 +181,8 @@ public class UIManager_method : MonoBehaviour {
 			spr.addUI("menuC", "iconC",540,1184.5f, 1,0,0, true,true,0.5f);
 			spr.addUI("target", "iconActive"+Random.Range(0,4),180*currentMenu+180,1184.5f, 5,0,0, true,true,0.8f);
 			
-			webInstance = (GameObject)Instantiate(webView);
+			if(webInstance == null)
+				webInstance = (GameObject)Instantiate(webView);
 			webInstance.GetComponent<webViewController>().PosIn720p = new Vector2(0, 128);
 			webInstance.GetComponent<webViewController>().SizeIn720p = new Vector2(720, 896);
 			webInstance.GetComponent<webViewController>().URL = urlAbout;

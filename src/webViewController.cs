@@ -40,8 +40,8 @@ public class webViewController : MonoBehaviour {
 					this.gameObject.GetComponent<WebViewObject>().SetMargins(
 						(int)((float)PosIn720p.x             * ch),
 						(int)((float)PosIn720p.y             * cw),
-						(int)((float)h - (PosIn720p.x + SizeIn720p.x) * ch),
-						(int)((float)w - (PosIn720p.y + SizeIn720p.y) * cw));
+						(int)((float)(h - (PosIn720p.x + SizeIn720p.x)) * ch),
+						(int)((float)(w - (PosIn720p.y + SizeIn720p.y)) * cw));
 			} else {
 			// Margins are the gaps to each screen edge: on a 1080x1920 screen both ratios are 1.5,
 			// so position (0,100) and size (720,1000) give left 0, top 150, right 0 and bottom

@@ -15,6 +15,7 @@ public class wwwScript : MonoBehaviour {
 		if (Application.internetReachability == NetworkReachability.NotReachable) {
 			returnObj.GetComponent<UIManager_method>().dlComp("error");
 			Destroy(gameObject);
+			return;
 		}
 		url = tgturl;
 		StartCoroutine("download");
@@ -25,13 +26,13 @@ public class wwwScript : MonoBehaviour {
 		string ret = string.Empty;
 		yield return w;
 		try {
-			ret = w.text;
+			ret = string.IsNullOrEmpty(w.error) ? w.text : string.Empty;
 		} catch {
 			ret = w.error;
 		}
 		w.Dispose();
-		// An empty body is reported as "error" too.
-		if (ret==string.Empty)
+		// A failed request or an empty body is reported as "error".
+		if (string.IsNullOrEmpty(ret))
 			ret = "error";
 		Debug.Log ("Std wwwScript : return value -> "+ret);
 		returnObj.GetComponent<UIManager_method>().dlComp(ret);

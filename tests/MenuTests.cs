@@ -21,6 +21,14 @@ public class MenuTests
 			app.ClearLog();
 			app.Do("tap 360 1184");
 			Assert.True(app.Logged("[webview] LoadURL http://www.campaign.example/app/products/index.html"));
+			webViewController view = (webViewController)UnityEngine.Object.FindObjectsOfType(typeof(webViewController))[0];
+			Host.SetScreen(1080, 1920);
+			view.hide();
+			view.isHorizontal = true;
+			view.PosIn720p = new Vector2(100, 50);
+			view.SizeIn720p = new Vector2(1000, 600);
+			view.show();
+			Assert.True(app.Logged("[webview] SetMargins 150 75 270 105"));
 		}
 	}
 
@@ -114,9 +122,13 @@ public class MenuTests
 			Assert.True(app.Shows("txtTitleBakc"));
 			app.Do("tap 500 670", "wait 0.5");
 			Assert.Equal(3, app.SceneID);
+			Assert.Single(UnityEngine.Object.FindObjectsOfType(typeof(webViewController)));
 			app.Do("tap 64 64", "wait 0.5", "tap 220 670", "wait 0.5");
 			Assert.Equal(4, app.SceneID);
 			Assert.NotNull(GameObject.Find("titlePlane(Clone)"));
+			Host.SetScreen(1080, 1920);
+			app.Do("tap 360 640", "wait 0.5", "tap 64 64", "wait 0.5");
+			Assert.Equal(5, app.SceneID);
 		}
 	}
 

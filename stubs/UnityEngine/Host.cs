@@ -138,7 +138,7 @@ namespace UnityEngine
             LoadedScene = null;
         }
 
-        /// <summary>Quits and forgets everything that a process would: PlayerPrefs, time, pacing, log.</summary>
+        /// <summary>Quits and forgets everything that a process would: PlayerPrefs, time, pacing, screen, log.</summary>
         public static void Reset()
         {
             Quit();
@@ -148,6 +148,7 @@ namespace UnityEngine
             Time.frameCount = 0;
             Time.deltaTime = 1f / 60f;
             Paced = false;
+            SetScreen(720, 1280);
             Input.touches = new Touch[0];
         }
 
