@@ -13,7 +13,8 @@ public class soundEntityScript : MonoBehaviour {
 	private float destBuffer=1.0f;
 
 	void Start() {
-		audio.Play();
+		if(!audio.isPlaying)
+			audio.Play();
 	}
 	
 	// Update is called once per frame

@@ -136,7 +136,9 @@ public class PublicCallTests
 			soundScript sound = app.Main.GetComponent<soundScript>();
 			sound.setBGM(0);
 			sound.playSound(0);
+			GameObject song = sound.playSound_position(5, 10f);
 			app.Do("wait 0.1");
+			Assert.InRange(song.audio.time, 10f, 10.2f);
 			sound.muteSound();
 			app.Do("wait 0.1");
 			Assert.All(GameObject.FindGameObjectsWithTag("sound"), s => Assert.True(s.GetComponent<soundEntityScript>().isBGM));

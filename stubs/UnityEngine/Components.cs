@@ -151,7 +151,8 @@ namespace UnityEngine
 
         public void Play()
         {
-            if (clip != null && time >= clip.length) time = 0;
+            // As in Unity, Play on a playing source starts it again from the beginning.
+            if (playing || (clip != null && time >= clip.length)) time = 0;
             playing = true;
             Host.Say("sound", "play " + (clip == null ? "(no clip)" : clip.name));
         }
