@@ -32,9 +32,11 @@ public class FPSscript : MonoBehaviour {
 		// Update the time.
 		m_timeUntilNextInterval -= Time.deltaTime;
 		// Each frame adds timeScale divided by the frame time: 60 frames of 1/60 s at timeScale 1
-		// sum to 3600 and average 60, while timeScale 0.5 reports 30.
-		m_accumulated += Time.timeScale/Time.deltaTime;
-		++m_numFrames;
+		// sum to 3600 and average 60. A frame that takes no time (timeScale 0) is not counted.
+		if (Time.deltaTime > 0) {
+			m_accumulated += Time.timeScale/Time.deltaTime;
+			++m_numFrames;
+		}
 		
 		if (m_timeUntilNextInterval <= 0.0) {
 			// Calculate the FPS display text, replace the current one.

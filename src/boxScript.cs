@@ -68,7 +68,7 @@ public class boxScript : MonoBehaviour {
 		if (isBlink) {
 			blinkFrame++;
 
-			if(blinkFrame==0){
+			if(blinkFrame==1){
 				showBlink(0);
 			}else if(blinkFrame==14){
 				_manager.GetComponent<soundScript>().playSound(2);

@@ -17,7 +17,8 @@ public static class intentScript {
 		intent.Call<AndroidJavaObject>("addFlags", new object[]{2});
 
 		intent.Call<AndroidJavaObject>("setType", new object[]{"image/*"});
-		intent.Call<AndroidJavaObject>("putExtra", new object[]{"android.intent.extra.EXTRA_STREAM", ssURL});
+		AndroidJavaObject uri = new AndroidJavaClass("android.net.Uri").CallStatic<AndroidJavaObject>("parse", new object[]{ssURL});
+		intent.Call<AndroidJavaObject>("putExtra", new object[]{"android.intent.extra.STREAM", uri});
 		intent.Call<AndroidJavaObject>("putExtra", new object[]{"android.intent.extra.TEXT", text});
 		currentActivity.Call("startActivity", new object[]{intent});
 		intent.Dispose();

@@ -28,6 +28,7 @@ public class meshCombineScript : MonoBehaviour
 		transform.GetComponent<MeshFilter>().mesh = new Mesh();
 		transform.GetComponent<MeshFilter>().mesh.CombineMeshes(combine); 
 		transform.gameObject.SetActive(true);
+		gameObject.renderer.enabled = true;
 
 		gameObject.renderer.material = margedMaterial;
     }
