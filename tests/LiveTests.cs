@@ -145,7 +145,8 @@ public class RecognitionTests
 		using (App app = new App())
 		{
 			app.Do("tap 360 640", "wait 0.5", "tap 540 1184", "wait 0.5", "tap 360 900");
-			while (Host.LoadedScene != "live") Host.Frame();
+			for (int i = 0; i < 120 && Host.LoadedScene != "live"; i++) Host.Frame();
+			Assert.Equal("live", Host.LoadedScene);
 			SmartARController controller = GameObject.Find("SmartAR Camera").GetComponent<SmartARController>();
 			SmartARController.CameraDeviceSettings camera = controller.cameraDeviceSettings_;
 			camera.focusMode = smartar.FocusMode.FOCUS_MODE_FIXED;
