@@ -371,9 +371,3 @@ namespace UnityEngine
         public static void InvalidateState() { }
     }
 }
-
-namespace UnityEngine.UI
-{
-    // liveScript.cs imports this namespace; nothing in it is used.
-    internal static class Namespace { }
-}
