@@ -31,7 +31,7 @@ public class liveCamScript : MonoBehaviour {
 		a+=Speed;
 		ya+=Yspeed;
 		ra+=Rspeed;
-		transform.position=new Vector3(Mathf.Sin (0.0174532925f*a)*(R+Mathf.Sin (0.0174532925f*ra)*Rrange),Y+Mathf.Sin (0.0174532925f*ya)*Yrange,Mathf.Cos (0.0174532925f*a)*(R+Mathf.Sin (0.0174532925f*ra)*Rrange));
+		transform.position=new Vector3(Mathf.Sin (Mathf.Deg2Rad*a)*(R+Mathf.Sin (Mathf.Deg2Rad*ra)*Rrange),Y+Mathf.Sin (Mathf.Deg2Rad*ya)*Yrange,Mathf.Cos (Mathf.Deg2Rad*a)*(R+Mathf.Sin (Mathf.Deg2Rad*ra)*Rrange));
 		transform.LookAt(lookAt,Vector3.up);
 	}
 }

@@ -93,7 +93,7 @@ public class liveManager : MonoBehaviour {
     }
 
     private void debugStart() {
-        masterTime = debugStartTime + 7f;
+        masterTime = debugStartTime + bgmQue;
         if (debugStartTime > 0f) {
             bgm = this.gameObject.GetComponent<soundScript>().playSound_position(0, debugStartTime);
             if (debugStartTime > 1.1f) {

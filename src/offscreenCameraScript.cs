@@ -48,43 +48,43 @@ public class offscreenCameraScript : MonoBehaviour {
 	
 		// Cues are tested latest first and gated by f, so each fires once and at most one fires
 		// per frame; for example, the first cue fires once masterTime passes 20.9.
-		if (_manager.masterTime - 7f > 32.7f && f == 7) {
+		if (_manager.masterTime - liveManager.bgmQue > 32.7f && f == 7) {
 			
 			tz = 0f;
 			f++;
 			
-		} else if (_manager.masterTime - 7f > 25.8f && f == 6) {
+		} else if (_manager.masterTime - liveManager.bgmQue > 25.8f && f == 6) {
 			
 			tz = -89;
 			f++;
 			
-		} else if (_manager.masterTime - 7f > 24.8f && f == 5) {
+		} else if (_manager.masterTime - liveManager.bgmQue > 24.8f && f == 5) {
 			
 			tz = -40f;
 			f++;
 			
-		} else if (_manager.masterTime - 7f > 23.4f && f == 4) {
+		} else if (_manager.masterTime - liveManager.bgmQue > 23.4f && f == 4) {
 
 			ty = -492.8f;
 			tz = 12.34f;
 			f++;
 		
-		} else if (_manager.masterTime - 7f > 18.8f && f == 3) {
+		} else if (_manager.masterTime - liveManager.bgmQue > 18.8f && f == 3) {
 
 			tr = 0f;
 			f++;
 			
-		} else if (_manager.masterTime - 7f > 17.3f && f == 2) {
+		} else if (_manager.masterTime - liveManager.bgmQue > 17.3f && f == 2) {
 			
 			tr = 68.48034f;
 			f++;
 			
-		} else if (_manager.masterTime - 7f > 16.2f && f == 1) {
+		} else if (_manager.masterTime - liveManager.bgmQue > 16.2f && f == 1) {
 			
 			tr = -68.48034f;
 			f++;
 			
-		} else if (_manager.masterTime - 7f > 13.9f && f == 0) {
+		} else if (_manager.masterTime - liveManager.bgmQue > 13.9f && f == 0) {
 			
 			tz = -41.75f;
 			f++;
