@@ -11,7 +11,7 @@ public class beamScript : MonoBehaviour
 	private float t;
 	private int f;
 
-	private static Vector3 one = new Vector3(5, 5, 300);
+	private static Vector3 visibleScale = new Vector3(5, 5, 300);
 
 	IEnumerator Start()
 	{
@@ -28,7 +28,7 @@ public class beamScript : MonoBehaviour
 
 	void updateBeam() {
 		for (int i = 0 ; i < beam.Length ; i ++) {
-			beam[i].transform.localScale = one;
+			beam[i].transform.localScale = visibleScale;
 		}
 
 		beam[f * 2].transform.localScale = Vector3.zero;

@@ -104,15 +104,15 @@ public class mikuStageScript_wall : MonoBehaviour {
 	/// <summary>
 	/// 0 selects the forward axis, 1 selects up, and any other value selects down.
 	/// </summary>
-	public void show (int isLeft) {
+	public void show (int axis) {
 
 			isShowing = true;
 			
-			if (isLeft == 0) {
+			if (axis == 0) {
 				
 				vec = Vector3.forward;
 				
-			} else if (isLeft == 1) {
+			} else if (axis == 1) {
 				
 				vec = Vector3.up;
 				
