@@ -17,7 +17,7 @@ public class previewScript : MonoBehaviour {
 	// Use this for initialization
 	void Start () {
 	
-		standardScale = new Vector3 (float.Parse (Screen.width.ToString()) / float.Parse (Screen.height.ToString()), 1f, 1f);
+		standardScale = new Vector3 ((float)Screen.width / Screen.height, 1f, 1f);
 		
 		transform.localScale = Vector3.zero;	
 		currentS = 0f;

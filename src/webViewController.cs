@@ -38,19 +38,19 @@ public class webViewController : MonoBehaviour {
 			// ratio against w.
 			if (isHorizontal)  {
 					this.gameObject.GetComponent<WebViewObject>().SetMargins(
-						(int)((float)PosIn720p.x             * ch),
-						(int)((float)PosIn720p.y             * cw),
-						(int)((float)(h - (PosIn720p.x + SizeIn720p.x)) * ch),
-						(int)((float)(w - (PosIn720p.y + SizeIn720p.y)) * cw));
+						(int)(PosIn720p.x             * ch),
+						(int)(PosIn720p.y             * cw),
+						(int)((h - (PosIn720p.x + SizeIn720p.x)) * ch),
+						(int)((w - (PosIn720p.y + SizeIn720p.y)) * cw));
 			} else {
 			// Margins are the gaps to each screen edge: on a 1080x1920 screen both ratios are 1.5,
 			// so position (0,100) and size (720,1000) give left 0, top 150, right 0 and bottom
 			// 270.
 			this.gameObject.GetComponent<WebViewObject>().SetMargins(
-				(int)((float)PosIn720p.x             * cw),
-				(int)((float)PosIn720p.y             * ch),
-				(int)((float)(w - (PosIn720p.x + SizeIn720p.x)) * cw),
-				(int)((float)(h - (PosIn720p.y + SizeIn720p.y)) * ch));
+				(int)(PosIn720p.x             * cw),
+				(int)(PosIn720p.y             * ch),
+				(int)((w - (PosIn720p.x + SizeIn720p.x)) * cw),
+				(int)((h - (PosIn720p.y + SizeIn720p.y)) * ch));
 			}
 			this.gameObject.GetComponent<WebViewObject>().LoadURL(URL);
 			this.gameObject.GetComponent<WebViewObject>().SetVisibility(true);
